@@ -10,6 +10,142 @@ namespace WindowsApp3;
 
 public partial class SolicitudPorteBasica : Form
 {
+    // Required by the Windows Form Designer
+    private System.ComponentModel.IContainer components;
+
+    // NOTE: The following procedure is required by the Windows Form Designer
+    // It can be modified using the Windows Form Designer.
+    // Do not modify it using the code editor.
+    [System.Diagnostics.DebuggerStepThrough()]
+    private void InitializeComponent()
+    {
+        Label1 = new Label();
+        TextBox45 = new TextBox();
+        Label2 = new Label();
+        TextBox46 = new TextBox();
+        Label3 = new Label();
+        ComboBoxAsuntoDatosGenerales = new ComboBox();
+        Label4 = new Label();
+        ComboBox13 = new ComboBox();
+        Label5 = new Label();
+        ComboBox3 = new ComboBox();
+        Button1 = new Button();
+        SuspendLayout();
+        // 
+        // Label1
+        // 
+        Label1.AutoSize = true;
+        Label1.Location = new System.Drawing.Point(12, 18);
+        Label1.Name = "Label1";
+        Label1.Size = new System.Drawing.Size(100, 13);
+        Label1.Text = "Porte";
+        // 
+        // TextBox45
+        // 
+        TextBox45.Location = new System.Drawing.Point(130, 15);
+        TextBox45.Name = "TextBox45";
+        TextBox45.Size = new System.Drawing.Size(250, 20);
+        // 
+        // Label2
+        // 
+        Label2.AutoSize = true;
+        Label2.Location = new System.Drawing.Point(12, 44);
+        Label2.Name = "Label2";
+        Label2.Size = new System.Drawing.Size(100, 13);
+        Label2.Text = "Revisión";
+        // 
+        // TextBox46
+        // 
+        TextBox46.Location = new System.Drawing.Point(130, 41);
+        TextBox46.Name = "TextBox46";
+        TextBox46.Size = new System.Drawing.Size(250, 20);
+        TextBox46.Text = "0";
+        // 
+        // Label3
+        // 
+        Label3.AutoSize = true;
+        Label3.Location = new System.Drawing.Point(12, 70);
+        Label3.Name = "Label3";
+        Label3.Size = new System.Drawing.Size(100, 13);
+        Label3.Text = "Asunto";
+        // 
+        // ComboBoxAsuntoDatosGenerales
+        // 
+        ComboBoxAsuntoDatosGenerales.Location = new System.Drawing.Point(130, 67);
+        ComboBoxAsuntoDatosGenerales.Name = "ComboBoxAsuntoDatosGenerales";
+        ComboBoxAsuntoDatosGenerales.Size = new System.Drawing.Size(250, 20);
+        // 
+        // Label4
+        // 
+        Label4.AutoSize = true;
+        Label4.Location = new System.Drawing.Point(12, 97);
+        Label4.Name = "Label4";
+        Label4.Size = new System.Drawing.Size(100, 13);
+        Label4.Text = "Persona destino";
+        // 
+        // ComboBox13
+        // 
+        ComboBox13.Location = new System.Drawing.Point(130, 94);
+        ComboBox13.Name = "ComboBox13";
+        ComboBox13.Size = new System.Drawing.Size(250, 20);
+        // 
+        // Label5
+        // 
+        Label5.AutoSize = true;
+        Label5.Location = new System.Drawing.Point(12, 124);
+        Label5.Name = "Label5";
+        Label5.Size = new System.Drawing.Size(100, 13);
+        Label5.Text = "Clasificación envío";
+        // 
+        // ComboBox3
+        // 
+        ComboBox3.Location = new System.Drawing.Point(130, 121);
+        ComboBox3.Name = "ComboBox3";
+        ComboBox3.Size = new System.Drawing.Size(250, 20);
+        // 
+        // Button1
+        // 
+        Button1.Location = new System.Drawing.Point(130, 150);
+        Button1.Name = "Button1";
+        Button1.Size = new System.Drawing.Size(120, 25);
+        Button1.Text = "Enviar solicitud";
+        Button1.UseVisualStyleBackColor = true;
+        Button1.Click += new EventHandler(Button1_Click);
+        // 
+        // SolicitudPorteBasica
+        // 
+        AutoScaleDimensions = new System.Drawing.SizeF(6.0f, 13.0f);
+        AutoScaleMode = AutoScaleMode.Font;
+        ClientSize = new System.Drawing.Size(400, 190);
+        Controls.Add(Label1);
+        Controls.Add(TextBox45);
+        Controls.Add(Label2);
+        Controls.Add(TextBox46);
+        Controls.Add(Label3);
+        Controls.Add(ComboBoxAsuntoDatosGenerales);
+        Controls.Add(Label4);
+        Controls.Add(ComboBox13);
+        Controls.Add(Label5);
+        Controls.Add(ComboBox3);
+        Controls.Add(Button1);
+        Name = "SolicitudPorteBasica";
+        Text = "Solicitud de porte";
+        ResumeLayout(false);
+        PerformLayout();
+    }
+
+    internal Label Label1;
+    internal TextBox TextBox45;
+    internal Label Label2;
+    internal TextBox TextBox46;
+    internal Label Label3;
+    internal ComboBox ComboBoxAsuntoDatosGenerales;
+    internal Label Label4;
+    internal ComboBox ComboBox13;
+    internal Label Label5;
+    internal ComboBox ComboBox3;
+    internal Button Button1;
+
     public void mandar_email_solicitado()
     {
         string destinatariosString = null;
