@@ -298,6 +298,7 @@ public partial class SolicitudPorteBasica : Form
             sdaupload.SelectCommand.Parameters.AddWithValue("@id_porte", TextBox45.Text);
             sdaupload.Fill(tblupload);
             rel_nombre.Clear();
+            adjuntos.Clear();
             foreach (DataRow row3 in tblupload.Rows)
             {
                 adjuntos.Add(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject("/var/www/html/portalSolvirel/uploads/portes/", NewLateBinding.LateIndexGet(row3, new object[] { "id_upload" }, null)), "."), NewLateBinding.LateIndexGet(row3, new object[] { "extension" }, null)));
