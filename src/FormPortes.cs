@@ -21,18 +21,18 @@ namespace WindowsApp3
             string[] ocultas = estado_actual > 5 ? new string[] { } : new string[] { "Agencia", "Servicio" };
             StringBuilder html = new StringBuilder();
             html.Append("<html><body><h2>" + WebUtility.HtmlEncode(nuevo_estadoTexto) + "</h2>");
-            html.Append(tablaHTML("Origen", origen, new string[] { }));
-            html.Append(tablaHTML("Destino", destino, new string[] { }));
-            html.Append(tablaHTML("Bultos", bultos, new string[] { }));
-            html.Append(tablaHTML("Estados", estados, new string[] { }));
+            html.Append(tablaHTML("Origen", origen));
+            html.Append(tablaHTML("Destino", destino));
+            html.Append(tablaHTML("Bultos", bultos));
+            html.Append(tablaHTML("Estados", estados));
             html.Append(tablaHTML("Datos generales", generales, ocultas));
-            html.Append(tablaHTML("Contactos origen", contactosorigen, new string[] { }));
-            html.Append(tablaHTML("Contactos destino", contactosdestino, new string[] { }));
+            html.Append(tablaHTML("Contactos origen", contactosorigen));
+            html.Append(tablaHTML("Contactos destino", contactosdestino));
             html.Append("</body></html>");
             return html.ToString();
         }
 
-        private static string tablaHTML(string titulo, DataTable tabla, string[] ocultas)
+        private static string tablaHTML(string titulo, DataTable tabla, params string[] ocultas)
         {
             StringBuilder html = new StringBuilder("<table border=\"1\"><caption>" + WebUtility.HtmlEncode(titulo) + "</caption><tr>");
             foreach (DataColumn columna in tabla.Columns)
