@@ -175,7 +175,7 @@ public partial class SolicitudPorteBasica : Form
             lect = cmd_email.ExecuteReader();
             while (lect.Read())
             {
-                email_solicitante = Conversions.ToString(lect["email"]);
+                email_solicitante = Conversions.ToString(Interaction.IIf(Information.IsDBNull(lect["email"]), null, lect["email"]));
             }
             lect.Close();
 
@@ -196,8 +196,8 @@ public partial class SolicitudPorteBasica : Form
             sdaorigen.Fill(tblorigen);
             foreach (DataRow row in tblorigen.Rows)
             {
-                string horarecogida = Strings.FormatDateTime(Conversions.ToDate(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "Fecha_llegada" }, null))), DateFormat.ShortDate);
-                delegacion = Conversions.ToString(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null)));
+                string horarecogida = Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "Fecha_llegada" }, null))) ? null : Strings.FormatDateTime(Conversions.ToDate(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "Fecha_llegada" }, null))), DateFormat.ShortDate);
+                delegacion = Conversions.ToString(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null))));
                 if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))))
                 {
                     if (Conversions.ToBoolean(Operators.NotObject(Operators.CompareObjectEqual(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))), "", false))))
@@ -208,7 +208,7 @@ public partial class SolicitudPorteBasica : Form
                         }
                     }
                 }
-                if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null), "Coruña", false))
+                if (Operators.CompareString(delegacion, "Coruña", false) == 0)
                 {
                     string emailalmacen2 = "almacen.coruna@empresa.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
@@ -216,7 +216,7 @@ public partial class SolicitudPorteBasica : Form
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
                     }
                 }
-                else if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null), "Sines", false))
+                else if (Operators.CompareString(delegacion, "Sines", false) == 0)
                 {
                     string emailalmacen2 = "armazem.sines@empresa-pt.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
@@ -224,7 +224,7 @@ public partial class SolicitudPorteBasica : Form
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
                     }
                 }
-                else
+                else if (Operators.CompareString(delegacion, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
                     string text = emailalmacen + Strings.LCase(Conversions.ToString(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null)))) + "@empresa.example";
@@ -245,8 +245,8 @@ public partial class SolicitudPorteBasica : Form
             sdadestino.Fill(tbldestino);
             foreach (DataRow row2 in tbldestino.Rows)
             {
-                delegacion2 = Conversions.ToString(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null)));
-                if (Conversions.ToBoolean(Operators.OrObject(Operators.NotObject(Operators.CompareObjectGreater(RuntimeHelpers.GetObjectValue(ComboBox13.SelectedValue), 1000000, false)), Operators.NotObject(Operators.CompareObjectEqual(RuntimeHelpers.GetObjectValue(ComboBox13.SelectedValue), 0, false)))))
+                delegacion2 = Conversions.ToString(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null))));
+                if (Conversions.ToBoolean(Operators.AndObject(Operators.NotObject(Operators.CompareObjectGreater(RuntimeHelpers.GetObjectValue(ComboBox13.SelectedValue), 1000000, false)), Operators.NotObject(Operators.CompareObjectEqual(RuntimeHelpers.GetObjectValue(ComboBox13.SelectedValue), 0, false)))))
                 {
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "emailPdest" }, null))))
                     {
@@ -259,7 +259,7 @@ public partial class SolicitudPorteBasica : Form
                         }
                     }
                 }
-                if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null), "Coruña", false))
+                if (Operators.CompareString(delegacion2, "Coruña", false) == 0)
                 {
                     string emailalmacen2 = "almacen.coruna@empresa.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
@@ -267,7 +267,7 @@ public partial class SolicitudPorteBasica : Form
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
                     }
                 }
-                else if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null), "Sines", false))
+                else if (Operators.CompareString(delegacion2, "Sines", false) == 0)
                 {
                     string emailalmacen2 = "armazem.sines@empresa-pt.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
@@ -275,7 +275,7 @@ public partial class SolicitudPorteBasica : Form
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
                     }
                 }
-                else
+                else if (Operators.CompareString(delegacion2, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
                     string text2 = emailalmacen + Strings.LCase(Conversions.ToString(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null)))) + "@empresa.example";
@@ -424,7 +424,8 @@ public partial class SolicitudPorteBasica : Form
         catch (Exception ex)
         {
             ProjectData.SetProjectError(ex);
-            Interaction.MsgBox("Error numero: " + Information.Err().Description, (MsgBoxStyle)Information.Err().Number, Information.Err().Description);
+            cnx.cerrarConexion();
+            Interaction.MsgBox("Error numero: " + Information.Err().Number, MsgBoxStyle.OkOnly, Information.Err().Description);
             ProjectData.ClearProjectError();
         }
     }

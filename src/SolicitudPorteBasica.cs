@@ -163,7 +163,7 @@ namespace WindowsApp3
             lect = cmd_horario.ExecuteReader();
             while (lect.Read())
             {
-                hora_entrega = Conversions.ToString(lect["Horario"]);
+                hora_entrega = Conversions.ToString(Interaction.IIf(Information.IsDBNull(lect["Horario"]), null, lect["Horario"]));
             }
             lect.Close();
             cnx.cerrarConexion();

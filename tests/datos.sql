@@ -1,5 +1,6 @@
 -- Datos de prueba: porte 1 (Vigo a Madrid, estado 1), porte 2 (estado 6),
--- porte 3 (Coruña y Sines a Coruña, un contacto repetido y dos sin email)
+-- porte 3 (Coruña y Sines a Coruña, un contacto repetido y dos sin email),
+-- porte 4 (solicitante sin email, direcciones sin delegación, fechas y horario vacíos), porte 5 (estado 6 sin agencia)
 DELETE FROM asuntos; DELETE FROM emails_zimbra; DELETE FROM empleados; DELETE FROM prts_contactos_externos;
 DELETE FROM lineas_telefonicas; DELETE FROM historico_lineas_empleados; DELETE FROM delegaciones;
 DELETE FROM prts_direcciones_envio; DELETE FROM prts_cabecera_portes; DELETE FROM prts_ruta;
@@ -17,7 +18,9 @@ INSERT INTO prts_direcciones_envio VALUES
   (101, 1, 'Almacén Vigo', 'Rúa do Porto', '1', NULL, NULL, '36201', 'Vigo', 'Pontevedra', 'España'),
   (102, 2, 'Almacén Coruña', 'Rúa Real', '2', NULL, NULL, '15003', 'A Coruña', 'A Coruña', 'España'),
   (103, 3, 'Armazém Sines', 'Porto de Sines', '3', NULL, NULL, '7520', 'Sines', 'Setúbal', 'Portugal'),
-  (104, 4, 'Almacén Madrid', 'Calle Mayor', '4', 'B', '2', '28013', 'Madrid', 'Madrid', 'España');
+  (104, 4, 'Almacén Madrid', 'Calle Mayor', '4', 'B', '2', '28013', 'Madrid', 'Madrid', 'España'),
+  (105, NULL, 'Cliente Lugo', 'Rúa Nova', '5', NULL, NULL, '27001', 'Lugo', 'Lugo', 'España'),
+  (106, NULL, 'Obra Ourense', 'Rúa do Paseo', '6', NULL, NULL, '32005', 'Ourense', 'Ourense', 'España');
 INSERT INTO prts_tipos_estado VALUES (1, 'Solicitado'), (6, 'Asignado a agencia');
 INSERT INTO uploads VALUES (501, 'albaran', 'txt'), (503, 'plano', 'txt');
 
@@ -45,3 +48,10 @@ INSERT INTO prts_bultos (id_porte_cabecera, id_ruta, orden_bulto, Origen, Destin
 INSERT INTO prts_datos_porte VALUES (3, 0, 31, NULL, NULL);
 INSERT INTO prts_estados_porte (id_propio, id_tipo_estado, cod_empleado, fecha_inicio, fecha_fin) VALUES (3, 1, 10, '2026-12-13 09:00', NULL);
 INSERT INTO prts_uploads_portes VALUES (3, 503);
+
+INSERT INTO prts_cabecera_portes VALUES (4, 0, 40, 1, 'Normal', 'cliente'), (5, 0, 10, 1, 'Normal', 'agencia');
+INSERT INTO prts_ruta VALUES (41, 4, '2026-12-20 08:00', NULL, NULL, NULL);
+INSERT INTO prts_elementos_ruta VALUES (41, 'Origen', 20, NULL, '08:00-09:00'), (41, 'Destino', 30, NULL, NULL);
+INSERT INTO prts_bultos (id_porte_cabecera, id_ruta, orden_bulto, Origen, Destino, PersonaDestino) VALUES (4, 41, 1, 105, 106, 'Marta Destino');
+INSERT INTO prts_datos_porte VALUES (4, 0, 41, NULL, NULL), (5, 0, NULL, NULL, NULL);
+INSERT INTO prts_estados_porte (id_propio, id_tipo_estado, cod_empleado, fecha_inicio, fecha_fin) VALUES (4, 1, 40, '2026-12-13 09:00', NULL), (5, 6, 10, '2026-12-13 09:00', NULL);

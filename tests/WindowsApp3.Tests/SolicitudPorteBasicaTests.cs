@@ -33,7 +33,8 @@ namespace WindowsApp3.Tests
             return ventana;
         }
 
-        // Types the porte into the window, presses "Enviar solicitud" and reads the one mail that arrives
+        // Types the porte into the window, presses "Enviar solicitud" and reads the one mail that arrives,
+        // or null when the send ends in its MsgBox, which a timer closes
         private static MimeMessage Enviar(SolicitudPorteBasica ventana, string porte, string revision)
         {
             foreach (string correo in Directory.GetFiles(Buzon))
@@ -44,8 +45,12 @@ namespace WindowsApp3.Tests
             ventana.Controls["TextBox46"].Text = revision;
             ventana.Controls["ComboBoxAsuntoDatosGenerales"].Text = "Traslado de bombas";
             ventana.Controls["ComboBox3"].Text = "Urgente";
+            Timer cierre = new Timer { Interval = 2000 };
+            cierre.Tick += (s, e) => { cierre.Stop(); Application.OpenForms.Cast<Form>().Last(f => f != ventana).Close(); };
+            cierre.Start();
             ((Button)ventana.Controls["Button1"]).PerformClick();
-            return MimeMessage.Load(Directory.GetFiles(Buzon).Single());
+            cierre.Dispose();
+            return Directory.GetFiles(Buzon).Select(correo => MimeMessage.Load(correo)).SingleOrDefault();
         }
 
         private static string[] Destinatarios(MimeMessage mail)
@@ -108,6 +113,9 @@ namespace WindowsApp3.Tests
             using SolicitudPorteBasica ventana = Ventana();
             MimeMessage mail = Enviar(ventana, "3", "0");
             Assert.Equal(new[] { "portes@empresa.example", "ana.solicitante@empresa.example", "almacen.coruna@empresa.example", "armazem.sines@empresa-pt.example" }, Destinatarios(mail));
+
+            // Porte 4: no requester email, addresses of no office, no arrival date nor delivery schedule
+            Assert.Equal(new[] { "portes@empresa.example", "luis.origen@empresa.example", "marta.destino@empresa.example" }, Destinatarios(Enviar(ventana, "4", "0")));
         }
 
         [Fact]
@@ -117,6 +125,15 @@ namespace WindowsApp3.Tests
             Enviar(ventana, "1", "0");
             MimeMessage mail = Enviar(ventana, "3", "0");
             Assert.Equal(new[] { "plano.txt" }, mail.Attachments.Select(a => a.ContentDisposition.FileName));
+        }
+
+        [Fact]
+        public void UnEnvioFallidoNoImpideElSiguiente()
+        {
+            using SolicitudPorteBasica ventana = Ventana();
+            // Porte 5 is past state 5 with no agency: its send fails
+            Assert.Null(Enviar(ventana, "5", "0"));
+            Assert.NotNull(Enviar(ventana, "1", "0"));
         }
     }
 }
