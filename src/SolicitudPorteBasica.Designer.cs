@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
@@ -196,15 +195,15 @@ public partial class SolicitudPorteBasica : Form
             sdaorigen.Fill(tblorigen);
             foreach (DataRow row in tblorigen.Rows)
             {
-                string horarecogida = Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "Fecha_llegada" }, null))) ? null : Strings.FormatDateTime(Conversions.ToDate(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "Fecha_llegada" }, null))), DateFormat.ShortDate);
-                delegacion = Conversions.ToString(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null))));
-                if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))))
+                string horarecogida = Information.IsDBNull(row["Fecha_llegada"]) ? null : Strings.FormatDateTime(Conversions.ToDate(row["Fecha_llegada"]), DateFormat.ShortDate);
+                delegacion = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row["delegacion"]), "", row["delegacion"]));
+                if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(row["emailPorigen"]))
                 {
-                    if (Conversions.ToBoolean(Operators.NotObject(Operators.CompareObjectEqual(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))), "", false))))
+                    if (Conversions.ToBoolean(Operators.NotObject(Operators.CompareObjectEqual(Interaction.IIf(Information.IsDBNull(row["emailPorigen"]), "", row["emailPorigen"]), "", false))))
                     {
-                        if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null))))
+                        if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(row["emailPorigen"]))
                         {
-                            My.MyProject.Forms.FormPortes.destinatarios.Add(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "emailPorigen" }, null)));
+                            My.MyProject.Forms.FormPortes.destinatarios.Add(row["emailPorigen"]);
                         }
                     }
                 }
@@ -227,7 +226,7 @@ public partial class SolicitudPorteBasica : Form
                 else if (Operators.CompareString(delegacion, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
-                    string text = emailalmacen + Strings.LCase(Conversions.ToString(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row, new object[] { "delegacion" }, null)))) + "@empresa.example";
+                    string text = emailalmacen + Strings.LCase(Conversions.ToString(row["delegacion"])) + "@empresa.example";
                     string emailalmacen2 = text;
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
                     {
@@ -245,16 +244,16 @@ public partial class SolicitudPorteBasica : Form
             sdadestino.Fill(tbldestino);
             foreach (DataRow row2 in tbldestino.Rows)
             {
-                delegacion2 = Conversions.ToString(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null))));
-                if (Conversions.ToBoolean(Operators.AndObject(Operators.NotObject(Operators.CompareObjectGreater(RuntimeHelpers.GetObjectValue(ComboBox13.SelectedValue), 1000000, false)), Operators.NotObject(Operators.CompareObjectEqual(RuntimeHelpers.GetObjectValue(ComboBox13.SelectedValue), 0, false)))))
+                delegacion2 = Conversions.ToString(Interaction.IIf(Information.IsDBNull(row2["delegacion"]), "", row2["delegacion"]));
+                if (Conversions.ToBoolean(Operators.AndObject(Operators.NotObject(Operators.CompareObjectGreater(ComboBox13.SelectedValue, 1000000, false)), Operators.NotObject(Operators.CompareObjectEqual(ComboBox13.SelectedValue, 0, false)))))
                 {
-                    if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "emailPdest" }, null))))
+                    if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(row2["emailPdest"]))
                     {
-                        if (Conversions.ToBoolean(Operators.NotObject(Operators.CompareObjectEqual(Interaction.IIf(Information.IsDBNull(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "emailPdest" }, null))), "", RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "emailPdest" }, null))), "", false))))
+                        if (Conversions.ToBoolean(Operators.NotObject(Operators.CompareObjectEqual(Interaction.IIf(Information.IsDBNull(row2["emailPdest"]), "", row2["emailPdest"]), "", false))))
                         {
-                            if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "emailPdest" }, null))))
+                            if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(row2["emailPdest"]))
                             {
-                                My.MyProject.Forms.FormPortes.destinatarios.Add(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "emailPdest" }, null)));
+                                My.MyProject.Forms.FormPortes.destinatarios.Add(row2["emailPdest"]);
                             }
                         }
                     }
@@ -278,7 +277,7 @@ public partial class SolicitudPorteBasica : Form
                 else if (Operators.CompareString(delegacion2, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
-                    string text2 = emailalmacen + Strings.LCase(Conversions.ToString(RuntimeHelpers.GetObjectValue(NewLateBinding.LateIndexGet(row2, new object[] { "delegacion" }, null)))) + "@empresa.example";
+                    string text2 = emailalmacen + Strings.LCase(Conversions.ToString(row2["delegacion"])) + "@empresa.example";
                     string emailalmacen2 = text2;
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
                     {
@@ -301,8 +300,8 @@ public partial class SolicitudPorteBasica : Form
             adjuntos.Clear();
             foreach (DataRow row3 in tblupload.Rows)
             {
-                adjuntos.Add(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject("/var/www/html/portalSolvirel/uploads/portes/", NewLateBinding.LateIndexGet(row3, new object[] { "id_upload" }, null)), "."), NewLateBinding.LateIndexGet(row3, new object[] { "extension" }, null)));
-                rel_nombre.Add(NewLateBinding.LateIndexGet(row3, new object[] { "id_upload" }, null).ToString(), Operators.ConcatenateObject(Operators.ConcatenateObject(NewLateBinding.LateIndexGet(row3, new object[] { "nombre_fichero" }, null), "."), NewLateBinding.LateIndexGet(row3, new object[] { "extension" }, null)));
+                adjuntos.Add(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject("/var/www/html/portalSolvirel/uploads/portes/", row3["id_upload"]), "."), row3["extension"]));
+                rel_nombre.Add(row3["id_upload"].ToString(), Operators.ConcatenateObject(Operators.ConcatenateObject(row3["nombre_fichero"], "."), row3["extension"]));
             }
             cnx.cerrarConexion();
 
