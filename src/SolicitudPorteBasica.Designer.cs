@@ -226,8 +226,7 @@ public partial class SolicitudPorteBasica : Form
                 else if (Operators.CompareString(delegacion, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
-                    string text = emailalmacen + Strings.LCase(Conversions.ToString(row["delegacion"])) + "@empresa.example";
-                    string emailalmacen2 = text;
+                    string emailalmacen2 = emailalmacen + Strings.LCase(Conversions.ToString(row["delegacion"])) + "@empresa.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
                     {
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
@@ -277,8 +276,7 @@ public partial class SolicitudPorteBasica : Form
                 else if (Operators.CompareString(delegacion2, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
-                    string text2 = emailalmacen + Strings.LCase(Conversions.ToString(row2["delegacion"])) + "@empresa.example";
-                    string emailalmacen2 = text2;
+                    string emailalmacen2 = emailalmacen + Strings.LCase(Conversions.ToString(row2["delegacion"])) + "@empresa.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
                     {
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
@@ -395,11 +393,11 @@ public partial class SolicitudPorteBasica : Form
                 // El asunto del mail cambia segun la revision del porte
                 if (Operators.CompareString(TextBox46.Text, "0", false) == 0)
                 {
-                    asuntoMail = " PORTE: " + ComboBoxAsuntoDatosGenerales.Text + " (" + nuevo_estadoTexto + ") " + Conversions.ToString(empresa_entregar) + " SERVICIO SOLICITADO " + Conversions.ToString(servicio);
+                    asuntoMail = " PORTE: " + ComboBoxAsuntoDatosGenerales.Text + " (" + nuevo_estadoTexto + ") " + empresa_entregar + " SERVICIO SOLICITADO " + servicio;
                 }
                 else
                 {
-                    asuntoMail = "Rev. " + TextBox46.Text + ". PORTE: " + ComboBoxAsuntoDatosGenerales.Text + " (" + nuevo_estadoTexto + ") " + Conversions.ToString(empresa_entregar) + " SERVICIO SOLICITADO " + Conversions.ToString(servicio);
+                    asuntoMail = "Rev. " + TextBox46.Text + ". PORTE: " + ComboBoxAsuntoDatosGenerales.Text + " (" + nuevo_estadoTexto + ") " + empresa_entregar + " SERVICIO SOLICITADO " + servicio;
                 }
             }
             else
