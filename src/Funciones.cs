@@ -20,12 +20,11 @@ namespace WindowsApp3
 
         /// <param name="adjuntos">paths on the web server of the files to attach</param>
         /// <param name="rel_nombre">name of each attachment by its upload id</param>
-        /// <param name="prioridad">a MailPriority value</param>
-        public Funciones(ArrayList adjuntos, Hashtable rel_nombre, int prioridad)
+        public Funciones(ArrayList adjuntos, Hashtable rel_nombre, MailPriority prioridad)
         {
             this.adjuntos = adjuntos;
             this.rel_nombre = rel_nombre;
-            this.prioridad = (MailPriority)prioridad;
+            this.prioridad = prioridad;
         }
 
         public void EnvioMail(string destinatarios, string asunto, string contenido)

@@ -304,7 +304,7 @@ public partial class SolicitudPorteBasica : Form
             cnx.cerrarConexion();
 
             // Obtener los datos del porte antes del envio para el HTML del mail
-            Funciones funciones = new Funciones(adjuntos, rel_nombre, 2);
+            Funciones funciones = new Funciones(adjuntos, rel_nombre, System.Net.Mail.MailPriority.High);
             tablaemail.Clear();
             tablaemaildestino.Clear();
             tablaemailorigen.Clear();
