@@ -363,8 +363,8 @@ public partial class SolicitudPorteBasica : Form
 
             // Consulta del estado actual (sin fecha de fin) del porte
             int estado_actual = 0;
-            string consulta_ciudades = "SELECT\r\n\tid_tipo_estado FROM prts_estados_porte \r\n    WHERE id_propio = @id_porte And fecha_fin Is NULL";
-            MySqlCommand cmd_estado = new MySqlCommand(consulta_ciudades, cnx.conexion);
+            string consulta_estado = "SELECT\r\n\tid_tipo_estado FROM prts_estados_porte \r\n    WHERE id_propio = @id_porte And fecha_fin Is NULL";
+            MySqlCommand cmd_estado = new MySqlCommand(consulta_estado, cnx.conexion);
             cmd_estado.Parameters.AddWithValue("@id_porte", TextBox45.Text);
             lect = cmd_estado.ExecuteReader();
             while (lect.Read())
@@ -376,8 +376,8 @@ public partial class SolicitudPorteBasica : Form
             // Si el estado actual del porte es mayor que 5 el asunto incluye la agencia y el servicio solicitado
             if (estado_actual > 5)
             {
-                consulta_ciudades = "SELECT\r\n\tentrega_agencia, entrega_servicio FROM prts_datos_porte \r\n    WHERE id_porte_cabecera = @id_porte And revision_porte = @revision";
-                MySqlCommand cmd_agencia = new MySqlCommand(consulta_ciudades, cnx.conexion);
+                consulta_estado = "SELECT\r\n\tentrega_agencia, entrega_servicio FROM prts_datos_porte \r\n    WHERE id_porte_cabecera = @id_porte And revision_porte = @revision";
+                MySqlCommand cmd_agencia = new MySqlCommand(consulta_estado, cnx.conexion);
                 cmd_agencia.Parameters.AddWithValue("@id_porte", TextBox45.Text);
                 cmd_agencia.Parameters.AddWithValue("@revision", TextBox46.Text);
                 lect = cmd_agencia.ExecuteReader();
