@@ -226,7 +226,7 @@ public partial class SolicitudPorteBasica : Form
                 else if (Operators.CompareString(delegacion, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
-                    string emailalmacen2 = emailalmacen + Strings.LCase(Conversions.ToString(row["delegacion"])) + "@empresa.example";
+                    string emailalmacen2 = emailalmacen + Strings.LCase(delegacion) + "@empresa.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
                     {
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
@@ -276,7 +276,7 @@ public partial class SolicitudPorteBasica : Form
                 else if (Operators.CompareString(delegacion2, "", false) != 0)
                 {
                     string emailalmacen = "almacen.";
-                    string emailalmacen2 = emailalmacen + Strings.LCase(Conversions.ToString(row2["delegacion"])) + "@empresa.example";
+                    string emailalmacen2 = emailalmacen + Strings.LCase(delegacion2) + "@empresa.example";
                     if (!My.MyProject.Forms.FormPortes.destinatarios.Contains(emailalmacen2))
                     {
                         My.MyProject.Forms.FormPortes.destinatarios.Add(emailalmacen2);
